@@ -109,8 +109,9 @@ namespace KactusServidor
         public object AS_RowRequest(string ProviderName, object Row, int RequestType, ref object OwnerData)
         {
             Sesion();
+            string llave = Convert.ToString(Row);
             lock (Datos)
-                return Paquete(Proveedor(ProviderName).Where(r => Llave(r) == Convert.ToString(Row)).Take(1));
+                return Paquete(Proveedor(ProviderName).Where(r => Llave(r) == llave).Take(1));
         }
 
         public void AS_Execute(string ProviderName, string CommandText, ref object Params, ref object OwnerData)
