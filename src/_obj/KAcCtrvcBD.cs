@@ -38,15 +38,9 @@ namespace KAcCtrvcBD
                 }
                 return recsout;
             }
-            catch (System.TimeoutException)
+            catch (System.TimeoutException e)
             {
-                this.InicializaServer();
-                recsout = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (recsout == null)
-                {
-                    return System.DBNull.Value;
-                }
-                return recsout;
+                throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + Message);
             }
             catch (System.Exception e)
             {
@@ -445,13 +439,9 @@ namespace KAcCtrvcBD
                 pDataOUT = pDataOUTArr;
                 return Return;
             }
-            catch (System.TimeoutException)
+            catch (System.TimeoutException e)
             {
-                this.InicializaServer();
-                pDataINArr = ((object[])(pDataIN));
-                Return = com.EjecutarSQL(pDataINArr, out pDataOUTArr, out pStError);
-                pDataOUT = pDataOUTArr;
-                return Return;
+                throw new System.Runtime.InteropServices.COMException(e.GetType().FullName + "  " + Message);
             }
             catch (System.Exception e)
             {

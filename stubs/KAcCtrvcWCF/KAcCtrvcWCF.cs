@@ -14,7 +14,7 @@ namespace KactusServidor
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.PerSession, IncludeExceptionDetailInFaults = true)]
     public class KAcCtrvcWCF : IKAcCtrvcWCF
     {
-        static readonly Dictionary<string, List<string>> Datos = new Dictionary<string, List<string>>();
+        public static readonly Dictionary<string, List<string>> Datos = new Dictionary<string, List<string>>();
         public static readonly List<string> Registro = new List<string>();
 
         string usuario;

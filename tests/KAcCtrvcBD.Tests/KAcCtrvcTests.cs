@@ -1,9 +1,11 @@
 using KactusServidor;
 using KAcCtrvcBD;
 using System;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.ServiceModel;
 using System.Text;
+using System.Threading;
 using Xunit;
 
 namespace KAcCtrvcBD.Tests
@@ -70,6 +72,17 @@ namespace KAcCtrvcBD.Tests
             int recsOut;
             Assert.Equal("1;Ana\n2;Luis", Leer(kactus, "guardar", 2, out recsOut));
             Assert.Equal(2, recsOut);
+
+            // A save whose answer comes too late is not sent again: the server may have applied it.
+            ((IContextChannel)typeof(KAcCtrvc).GetField("com", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(kactus)).OperationTimeout = TimeSpan.FromMilliseconds(500);
+            ManualResetEventSlim ocupado = new ManualResetEventSlim();
+            Thread servidorLento = new Thread(() => { lock (KAcCtrvcWCF.Datos) { ocupado.Set(); Thread.Sleep(1500); } });
+            servidorLento.Start();
+            ocupado.Wait();
+            COMException e = Assert.Throws<COMException>(() => Guardar(kactus, "guardar", "4;Ana"));
+            Assert.StartsWith("System.TimeoutException", e.Message);
+            servidorLento.Join();
+            Assert.Equal("1;Ana\n2;Luis\n3;Eva\n4;Ana", Leer(Conectar("ana"), "guardar", -1, out recsOut));
         }
 
         [Fact]
