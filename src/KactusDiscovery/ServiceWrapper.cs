@@ -8,7 +8,7 @@ namespace KactusDiscovery
 
         public ServiceWrapper(string server, string port)
         {
-            ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None),
+            ChannelFactory<T> factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.Transport),
                 new EndpointAddress("net.tcp://" + server + ":" + port + "/"));
             Channel = factory.CreateChannel();
         }

@@ -30,7 +30,7 @@ namespace KactusServidor
         public static ServiceHost Abrir(string puerto)
         {
             ServiceHost host = new ServiceHost(typeof(KAcCtrvcWCF));
-            host.AddServiceEndpoint(typeof(IKAcCtrvcWCF), new NetTcpBinding(SecurityMode.None), "net.tcp://localhost:" + puerto + "/");
+            host.AddServiceEndpoint(typeof(IKAcCtrvcWCF), new NetTcpBinding(SecurityMode.Transport), "net.tcp://localhost:" + puerto + "/");
             host.Open();
             return host;
         }
