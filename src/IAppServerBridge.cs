@@ -7,7 +7,7 @@ namespace KAcCtrvcBD
     [Guid("CCEAF790-6EE9-4EE5-90C7-DB6C1A8A05D5"), ComVisible(true)]
     public interface IAppServerBridge
     {
-        void Set_Appserver(string valueA, string valueB);
+        void Set_Appserver(string servidor, string puerto);
 
         int ProgramLogin(object p_data_in, out object p_data_out, out string p_txtError);
 

@@ -17,7 +17,7 @@ namespace KAcCtrvcBD
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_servidor, g_puerto);
 
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
                 throw new COMException(g_Txterror);
@@ -25,12 +25,12 @@ namespace KAcCtrvcBD
 
         #region "IAppServer"
 
-        public void Set_Appserver(string valueA, string valueB)
+        public void Set_Appserver(string servidor, string puerto)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_servidor = servidor;
+            g_puerto = puerto;
 
-            com = new ServiceWrapper<ServiceReference.IKAcCtrvcWCF>(valueA, valueB).Channel;
+            com = new ServiceWrapper<ServiceReference.IKAcCtrvcWCF>(servidor, puerto).Channel;
         }
 
         private void OnChannelFaulted(object sender, EventArgs e)
