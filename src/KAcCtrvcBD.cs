@@ -14,15 +14,15 @@ namespace KAcCtrvcBD
         private string g_puerto;
         public object AS_ApplyUpdates(string ProviderName, object Delta, int MaxErrors, out int ErrorCount, ref object OwnerData)
         {
-            object recsout;
+            object paquete;
             try
             {
-                recsout = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (recsout == null)
+                paquete = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (paquete == null)
                 {
                     return System.DBNull.Value;
                 }
-                return recsout;
+                return paquete;
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -31,12 +31,12 @@ namespace KAcCtrvcBD
             catch (System.ServiceModel.CommunicationException)
             {
                 this.InicializaServer();
-                recsout = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
-                if (recsout == null)
+                paquete = com.AS_ApplyUpdates(ProviderName, Delta, MaxErrors, out ErrorCount, ref OwnerData);
+                if (paquete == null)
                 {
                     return System.DBNull.Value;
                 }
-                return recsout;
+                return paquete;
             }
             catch (System.TimeoutException e)
             {
@@ -67,12 +67,12 @@ namespace KAcCtrvcBD
                 ParamsArr = new object[1];
                 ParamsArr[0] = Params;
             }
-            object tmp;
+            object paquete;
             try
             {
-                tmp = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref ParamsArr, ref OwnerData);
+                paquete = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref ParamsArr, ref OwnerData);
                 Params = "";
-                return tmp;
+                return paquete;
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -81,16 +81,16 @@ namespace KAcCtrvcBD
             catch (System.ServiceModel.CommunicationException)
             {
                 this.InicializaServer();
-                tmp = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref ParamsArr, ref OwnerData);
+                paquete = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref ParamsArr, ref OwnerData);
                 Params = "";
-                return tmp;
+                return paquete;
             }
             catch (System.TimeoutException)
             {
                 this.InicializaServer();
-                tmp = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref ParamsArr, ref OwnerData);
+                paquete = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref ParamsArr, ref OwnerData);
                 Params = "";
-                return tmp;
+                return paquete;
             }
             catch (System.Exception e)
             {
