@@ -58,7 +58,7 @@ namespace KAcCtrvcBD
                 Params = "";
             }
             object[] ParamsArr;
-            if (Params is object[] && !(Params is System.DBNull))
+            if (Params is object[])
             {
                 ParamsArr = ((object[])(Params));
             }
@@ -371,8 +371,7 @@ namespace KAcCtrvcBD
             try
             {
                 object[] pDataINArr = ((object[])(pDataIN));
-                int Return = com.GenerarRMT(pDataINArr);
-                return Return;
+                return com.GenerarRMT(pDataINArr);
             }
             catch (System.ServiceModel.FaultException ex)
             {
